@@ -15,6 +15,7 @@ public class FPSController : MonoBehaviour
 	
 	void Start()
 	{
+		StartCoroutine(ChangeQualityTimer());
 	}
 
     void Update()

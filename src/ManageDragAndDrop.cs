@@ -196,6 +196,11 @@ public class ManageDragAndDrop : MonoBehaviour
 
   private void LoadSettings()
   {
+    // None saved, as on a first run: Regenbogen is used and written back.
+    if (PlayerPrefs.GetInt("Background") + PlayerPrefs.GetInt("Background1") + PlayerPrefs.GetInt("Background2") == 0)
+    {
+      PlayerPrefs.SetInt("Background", 1);
+    }
     // Each Background pref is expected to be 0 or 1; the array length is the number enabled.
     BackgroundShuffle = new int[PlayerPrefs.GetInt("Background") + PlayerPrefs.GetInt("Background1") + PlayerPrefs.GetInt("Background2")];
     if (PlayerPrefs.GetInt("Background") == 1)
@@ -243,6 +248,11 @@ public class ManageDragAndDrop : MonoBehaviour
       PlayerPrefs.SetInt("Snapdistance", Snapdistance);
     }
 
+    // None saved, as on a first run: Formen is used and written back.
+    if (PlayerPrefs.GetInt("Gamemode1") + PlayerPrefs.GetInt("Gamemode2") + PlayerPrefs.GetInt("Gamemode3") + PlayerPrefs.GetInt("Gamemode4") + PlayerPrefs.GetInt("Gamemode5") == 0)
+    {
+      PlayerPrefs.SetInt("Gamemode1", 1);
+    }
     // Gamemode prefs map out of order: Gamemode2 gives mode 2 and Gamemode3 gives mode 1.
     gameModeShuffle = new int[PlayerPrefs.GetInt("Gamemode1") + PlayerPrefs.GetInt("Gamemode2") + PlayerPrefs.GetInt("Gamemode3") + PlayerPrefs.GetInt("Gamemode4") + PlayerPrefs.GetInt("Gamemode5")];
     if (PlayerPrefs.GetInt("Gamemode1") == 1)

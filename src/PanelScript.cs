@@ -30,7 +30,7 @@ public class PanelScript : MonoBehaviour {
 			// complete after 0.1 + 10 × 0.5 = 5.1 s.
 			myText2 = fullText.Substring(0, textCounter);
 			myText.text = myText2;
-			textCounter = textCounter + 1;
+			textCounter = Mathf.Min(textCounter + 1, fullText.Length);
 		}
 		// This runs every frame, so idle stops TimeOut from starting again.
 		if(myText.text == fullText && !idle) {
