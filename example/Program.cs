@@ -17,11 +17,10 @@ public static class Program
         string line;
         while (!Application.quitCalled && (line = Console.ReadLine()) != null)
         {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length > 0)
+            if (line.Trim().Length > 0)
             {
                 Console.WriteLine("> " + line);
-                Command(words);
+                Command(line);
             }
         }
         if (Application.quitCalled)
@@ -30,8 +29,10 @@ public static class Program
         }
     }
 
-    static void Command(string[] words)
+    /// <summary>Carries out one typed command; the tests drive the game through it too.</summary>
+    public static void Command(string line)
     {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         float Number(int i) => float.Parse(words[i], CultureInfo.InvariantCulture);
         string name = words.Length > 1 ? words[1] : null;
         bool named = name != null && words[0] is "click" or "drag" or "slide" or "set" or "show";

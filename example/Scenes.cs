@@ -145,6 +145,7 @@ public static class Scenes
         Make("Moon", 0, 0, round.StarBackground.transform).AddComponent<Moon>();
         round.KonfettiRegen = Make("KonfettiRegen", 0, 0, null, false);
         Rigidbody2D konfetti = Prefab("Konfetti", prefabs, typeof(AudioSource), typeof(Konfetti));
+        konfetti.GetComponent<AudioSource>().clip = new AudioClip("plopp", 0.3f);
         konfetti.GetComponent<Konfetti>().RandomSprites = Art("konfetti", 3);
         round.KonfettiRegen.AddComponent<KonfettiRegen>().Konfetti = konfetti;
         On(konfetti.gameObject, EventTriggerType.PointerClick, konfetti.GetComponent<Konfetti>().Platz);
