@@ -20,7 +20,14 @@ public static class Program
             if (line.Trim().Length > 0)
             {
                 Console.WriteLine("> " + line);
-                Command(line);
+                try
+                {
+                    Command(line);
+                }
+                catch (Exception)
+                {
+                    Console.WriteLine("Cannot do '" + line + "': see README.md for the commands.");
+                }
             }
         }
         if (Application.quitCalled)

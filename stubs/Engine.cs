@@ -168,7 +168,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Call(Behaviour behaviour, string name)
+        internal static void Call(MonoBehaviour behaviour, string name)
         {
             Type type = behaviour.GetType();
             if (!methods.TryGetValue((type, name), out MethodInfo method))

@@ -134,7 +134,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (Behaviour behaviour in components.OfType<Behaviour>().ToArray())
+            foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
             {
                 if (!behaviour.awoken)
                 {
