@@ -35,22 +35,8 @@ namespace UnityEngine
         /// <summary>The length of one frame in seconds (1/50 s unless the host sets another).</summary>
         public static float FrameLength = 0.02f;
 
-        public static IReadOnlyList<GameObject> Roots => roots;
-
         /// <summary>Every object, active or not, depth first in scene order.</summary>
-        public static IEnumerable<GameObject> All()
-        {
-            var stack = new Stack<Transform>(roots.Select(r => r.transform).Reverse());
-            while (stack.Count > 0)
-            {
-                Transform transform = stack.Pop();
-                yield return transform.gameObject;
-                for (int i = transform.children.Count - 1; i >= 0; i--)
-                {
-                    stack.Push(transform.children[i]);
-                }
-            }
-        }
+        public static IEnumerable<GameObject> All() => roots.ToArray().SelectMany(Subtree);
 
         public static void Register(string scene, Action build)
         {
