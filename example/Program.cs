@@ -76,6 +76,11 @@ public static class Program
                 break;
             case "slide":
                 Slider slider = target.GetComponent<Slider>();
+                if (!slider.interactable)
+                {
+                    Console.WriteLine(name + " is locked.");
+                    break;
+                }
                 slider.value = Number(2);
                 slider.onValueChanged.Invoke(slider.value);
                 break;
@@ -140,6 +145,10 @@ public static class Program
         if (image != null)
         {
             Console.WriteLine("  image " + (image.enabled ? "on" : "off") + ", sprite " + image.sprite?.name + ", colour " + image.color);
+            if (image.material != null)
+            {
+                Console.WriteLine("  material " + image.material.name + ", colour " + image.material.color);
+            }
         }
         Text text = target.GetComponent<Text>();
         if (text != null)

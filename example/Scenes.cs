@@ -119,7 +119,8 @@ public static class Scenes
             placeholder.AddComponent<SparkleSpawn>().Sparkle = sparkle;
         }
 
-        // The preview strip: Screen<n> centres preview n, and a click on a preview picks its game.
+        // The preview strip: Screen<n> centres preview n and reports that page (the call the round
+        // ignores), and a click on a preview picks its game.
         round.ScrollSnap = Make("ScrollSnap", 640, 620);
         for (int n = 0; n <= 6; n++)
         {
@@ -127,6 +128,7 @@ public static class Scenes
             On(Make("Preview" + n, 200 * n, 0, round.ScrollSnap.transform), EventTriggerType.PointerClick, () => round.SetRandomGame(game));
             var screen = new UnityEvent();
             screen.AddListener(() => round.ScrollSnap.transform.position = new Vector3(640 - 200 * game, 620, 0));
+            screen.AddListener(() => round.SetRandomGame(game));
             typeof(ManageDragAndDrop).GetField("Screen" + n).SetValue(round, screen);
         }
 

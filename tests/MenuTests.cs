@@ -111,9 +111,10 @@ public class MenuTests
         Assert.Equal(1f, Play.Alpha("Formenyes"));
         Assert.Equal(0.9f, Play.Alpha("Regenbogen"));
         Assert.False(Play.Get<Slider>("SnapSlider").interactable);
-        Assert.Equal(3f, Play.Get<Slider>("SnapSlider").value);
-        Play.Do("click Regenbogen", "click abc");
+        Play.Do("click Regenbogen", "click abc", "slide SnapSlider 1");
         Assert.Equal(0, PlayerPrefs.GetInt("Background") + PlayerPrefs.GetInt("Gamemode2"));
+        Assert.Equal(3f, Play.Get<Slider>("SnapSlider").value);
+        Assert.Equal(150, PlayerPrefs.GetInt("Snapdistance"));
 
         Play.Do("load scene00");
         Play.Wait(2);

@@ -63,7 +63,7 @@ static class Play
     {
         Start("scene00");
         Wait(2);
-        Do("click Preview" + game, "click Preview" + game);
+        Do("click Preview" + game);
         for (int i = 1; i < Scenes.Pieces; i++)
         {
             PlaceOffered();

@@ -111,16 +111,15 @@ public class RoundTests
     }
 
     [Fact]
-    public void MiniGamePick_ShowsOnTheStripAndOnlyALaterStripClickChangesIt()
+    public void MiniGamePick_ShowsOnTheStripWhoseReportIsIgnoredAndAPlayerClickChangesIt()
     {
         Play.Start("scene00");
         Play.Wait(0.1f);
         int pick = Play.Round.RandomGame;
         Play.Wait(1);
         Assert.Equal(640 - 200 * pick, Play.Find("ScrollSnap").transform.position.x);
+        Assert.Contains("Invoke canceled !, RandomGame = " + pick, Play.Output);
         int other = (pick + 1) % 7;
-        Play.Do("click Preview" + other);
-        Assert.Equal(pick, Play.Round.RandomGame);
         Play.Do("click Preview" + other);
         Assert.Equal(other, Play.Round.RandomGame);
     }
