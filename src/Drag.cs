@@ -52,6 +52,7 @@ public class Drag : MonoBehaviour
 
 				// This runs on every piece with this script, touched or not, so all of them get
 				// gravity 2 and the new material.
+				case TouchPhase.Canceled:
 				case TouchPhase.Ended:
 					movedAllowed = false;
 					rb.freezeRotation = false;

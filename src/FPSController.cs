@@ -26,7 +26,7 @@ public class FPSController : MonoBehaviour
 		deltaTime += (Time.unscaledDeltaTime - deltaTime) * 0.1f;
         qualityLevel = QualitySettings.GetQualityLevel();
         float FPS = 1.0f / deltaTime;
-        // Quality is stepped only while ChangeQL is false. Each step sets it true, and
+        // Quality is checked only while ChangeQL is false. Each check sets it true, and
         // ChangeQualityTimer clears it again 30 s later.
         if(!ChangeQL)
             {         
@@ -49,6 +49,7 @@ public class FPSController : MonoBehaviour
                 StartCoroutine(ChangeQualityTimer());
                 print("QualityLevel erhöht !");
             }else{
+                ChangeQL = true;
                 StartCoroutine(ChangeQualityTimer());
             }
         }

@@ -39,6 +39,7 @@ public class ManageDragAndDrop : MonoBehaviour
   private float startTime;
   public float speed = 4000f;
   public float BlinkWaitTime;
+  private IEnumerator blink;
   private float journeyLength;
   public bool MoveActive = false;
   public bool DragActive = false;
@@ -81,6 +82,7 @@ public class ManageDragAndDrop : MonoBehaviour
 
   private void Awake()
   {
+    blink = BlinkTimer();
   }
 
   void Start()
@@ -176,7 +178,7 @@ public class ManageDragAndDrop : MonoBehaviour
     if (Vector3.Distance(GameObject.Find("Image" + ImageCountList[ImageCount]).GetComponent<Image>().transform.position, GameObject.Find("Image").GetComponent<Image>().transform.position) == 0 && Time.time > BlinkWaitTime + 10)
     {
       BlinkWaitTime = Time.time;
-      StartCoroutine(BlinkTimer());
+      StartCoroutine(blink = BlinkTimer());
     }
     // Any drag, slide or spawn pushes the next blink back by 10 s.
     if (DragActive || MoveActive || SpawnActive)
@@ -296,7 +298,7 @@ public class ManageDragAndDrop : MonoBehaviour
     {
       return;
     }
-    StopCoroutine(BlinkTimer());
+    StopCoroutine(blink);
     // Setting DragActive makes a running BlinkTimer stop at its next check.
     DragActive = true;
     GameObject.Find("Image" + ImageCountList[ImageCount]).GetComponent<Image>().transform.localScale = SpawnScale * 1.08f;

@@ -73,12 +73,13 @@ public class MyOutline : MonoBehaviour
 
         color.a = alpha;
 
-        if (alpha == 0)
+        if (phi * duration < Time.deltaTime)
         {
             alphazero = true;
         }
 
-        // The material keeps the zero alpha set at spawn until a frame computes alpha exactly 0.
+        // The material keeps the zero alpha set at spawn until a step comes within one step of the
+        // pulse's low point, where alpha is nearly 0.
         // Every frame after that writes it.
         if (alphazero)
         {

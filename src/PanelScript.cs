@@ -13,6 +13,7 @@ public class PanelScript : MonoBehaviour {
 	bool idle;
 	string myText2;
 	int textCounter;
+	IEnumerator timeOut;
 	
 	void Start () {
 		// The label's authored text is kept as the target before the label is cleared.
@@ -20,6 +21,7 @@ public class PanelScript : MonoBehaviour {
 		myText.text = string.Empty;
 		idle = false;
 		textCounter = 0;
+		timeOut = TimeOut();
 	}
 	
 	void LateUpdate () {
@@ -34,7 +36,7 @@ public class PanelScript : MonoBehaviour {
 		}
 		// This runs every frame, so idle stops TimeOut from starting again.
 		if(myText.text == fullText && !idle) {
-			StartCoroutine(TimeOut());
+			StartCoroutine(timeOut);
 			GameObject.Find("HintergrundPanel").transform.position = new Vector3(0, 0, 0);
 			GameObject.Find("HintergrundPanel").GetComponent<Image>().sprite = (Sprite)Resources.Load<Sprite>("textures/textPanel");
 		}
@@ -52,7 +54,7 @@ public class PanelScript : MonoBehaviour {
 	
 	public void KillText()
 	{
-		StopCoroutine(TimeOut());
+		StopCoroutine(timeOut);
 		myText.text = "";
 		textCounter = 0;
 		GameObject.Find("HintergrundPanel").transform.position = new Vector3(3200, 0, 0);

@@ -157,6 +157,12 @@ public class MenuTests
         Assert.Equal(2, QualitySettings.GetQualityLevel());
         Play.Do("gui");
         Assert.Contains("(40 fps) QualityLevel: 2", Play.Output);
+        // A check within the band also waits 30 s, so a later drop takes one step, not every frame.
+        Play.Do("fps 55");
+        Play.Wait(60);
+        Play.Do("fps 40");
+        Play.Wait(31);
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
     }
 
     [Fact]

@@ -157,6 +157,12 @@ public class RoundTests
         Play.Do("set Image MyOutline killclone true");
         Play.Wait(0.1f);
         Assert.False(Play.Exists(clone));
+        // With a 1.2 s pulse no fixed step lands on the low point exactly; the flashing starts anyway.
+        Play.Start("scene00");
+        Play.Wait(0.1f);
+        Play.Do("set Image MyOutline duration 1.2", "set Image MyOutline startclone true");
+        Play.Wait(3.5f);
+        Assert.InRange(Play.Get<MyOutline>("Image").newmat.color.a, 0.45f, 0.5f);
     }
 
     [Fact]
@@ -178,5 +184,11 @@ public class RoundTests
         Assert.DoesNotContain("Exception", Play.Output);
         Play.Do("click HintergrundPanel");
         Assert.Equal("", Play.Get<Text>("PanelText").text);
+        // KillText during the 4 s wait ends the wait too, so the retyped text is not cleared again.
+        Play.Start("scene00");
+        Play.Wait(6);
+        Play.Do("click HintergrundPanel");
+        Play.Wait(4);
+        Assert.Equal("Los geh", Play.Get<Text>("PanelText").text);
     }
 }
