@@ -56,7 +56,7 @@ private bool Killtimer;
         for (int i=0;i<30;i++){
 
         // Runs only once: 30 sparkles, kept 15 units inside the edges.
-        clone = Instantiate(Sparkle, new Vector3(Random.Range(15, swidth/scaleFactor-15), Random.Range(15, sheight/scaleFactor-15), 0), Quaternion.identity) as Rigidbody2D;
+        clone = Instantiate(Sparkle, new Vector3(Random.Range(15, swidth/scaleFactor-15), Random.Range(15, sheight/scaleFactor-15), 0), Quaternion.identity);
         clone.transform.SetParent(this.transform, false);
       }
       SparkleSpawnDone = true;
@@ -68,7 +68,7 @@ private bool Killtimer;
         for (int i=0;i<1;i++){
 
 
-          clone = Instantiate(Rakete, getnewSpawnPos(), Quaternion.identity) as Rigidbody2D;
+          clone = Instantiate(Rakete, getnewSpawnPos(), Quaternion.identity);
           clone.transform.SetParent(this.transform, false);
           SpawnDone = true;
           StartCoroutine(SpawnTimer());

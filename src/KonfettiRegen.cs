@@ -45,7 +45,7 @@ public class KonfettiRegen : MonoBehaviour {
 
                 for (int i=0;i<5;i++){
 
-                  clone = Instantiate(Konfetti, new Vector3(Random.Range(15, swidths-15), sheights+40, 0), Quaternion.identity) as Rigidbody2D;
+                  clone = Instantiate(Konfetti, new Vector3(Random.Range(15, swidths-15), sheights+40, 0), Quaternion.identity);
                   clone.transform.SetParent(this.transform, false);
                   StartCoroutine(SpawnTimer());
                   SpawnDone = true;

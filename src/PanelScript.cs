@@ -38,7 +38,7 @@ public class PanelScript : MonoBehaviour {
 		if(myText.text == fullText && !idle) {
 			StartCoroutine(timeOut);
 			GameObject.Find("HintergrundPanel").transform.position = new Vector3(0, 0, 0);
-			GameObject.Find("HintergrundPanel").GetComponent<Image>().sprite = (Sprite)Resources.Load<Sprite>("textures/textPanel");
+			GameObject.Find("HintergrundPanel").GetComponent<Image>().sprite = Resources.Load<Sprite>("textures/textPanel");
 		}
 	}
 

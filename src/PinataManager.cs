@@ -60,7 +60,7 @@ public class PinataManager : MonoBehaviour {
 		sheights = Screen.height / d;
 		
 		if (!SparkleSpawnDone) {
-				GameObject.Find("Girlande").transform.position = new Vector3((float)(Screen.width/2),(float)(Screen.height + 100), 0);
+				GameObject.Find("Girlande").transform.position = new Vector3(Screen.width/2, Screen.height + 100, 0);
 				
 			newPos = GameObject.Find("Girlande").transform.position;
 			SparkleSpawnDone = true;
@@ -70,7 +70,7 @@ public class PinataManager : MonoBehaviour {
 		// stops at 820 after 35 steps.
 		if (newPos.y > (Screen.height * 0.82)) {
 			newPos = GameObject.Find("Girlande").transform.position;
-			newPos.y = (float)(newPos.y -8);
+			newPos.y = newPos.y -8;
 			GameObject.Find("Girlande").transform.position = newPos;
 		}
 
@@ -82,7 +82,7 @@ public class PinataManager : MonoBehaviour {
 
 		// One piñata drops per SpawnPinata call, and none drop once KillTimer has set Killtimer.
 		if (Killtimer != true && FirstSpawn == false) {
-			PinataClone = (Rigidbody2D)Instantiate(Pinata, new Vector3(Random.Range(200f, swidths - 200f), sheight, 0f), Quaternion.identity);
+			PinataClone = Instantiate(Pinata, new Vector3(Random.Range(200f, swidths - 200f), sheight, 0f), Quaternion.identity);
 			
 			PinataClone.transform.SetParent(transform, false);
 

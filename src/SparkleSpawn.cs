@@ -12,7 +12,7 @@ private Rigidbody2D clone;
       // A few sparkles at random spots on the placeholder; SetParent keeps the spot as an offset
       // from it.
       for (int i=0;i<5;i++){
-        clone = Instantiate(Sparkle, new Vector3(Random.Range(-size.x/2, size.x/2), Random.Range(-size.y/2, size.y/2), 0), Quaternion.identity) as Rigidbody2D;
+        clone = Instantiate(Sparkle, new Vector3(Random.Range(-size.x/2, size.x/2), Random.Range(-size.y/2, size.y/2), 0), Quaternion.identity);
         clone.transform.SetParent(this.transform, false);
       }
     }

@@ -38,7 +38,7 @@ public class StarsSpawn : MonoBehaviour {
         if(!StarsDone) {
             for(int i = 0; i < 1; i++) {
                 
-                clone = Instantiate(Star, getnewSpawnPos(), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(Star, getnewSpawnPos(), Quaternion.identity);
                 clone.transform.SetParent(StarsSpawner.transform, false);
             }
             // StarsDone blocks spawning until SpawnTimer clears it, so one star spawns per half

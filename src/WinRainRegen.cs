@@ -41,31 +41,31 @@ public class WinRainRegen : MonoBehaviour {
             }
             if(SpawnPosCount == 1) {
                 // Starts 40 units above the top so each drop enters from off screen.
-                clone = Instantiate(WinRain, new Vector3(swidths*0.2f, sheights + 40f , 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.2f, sheights + 40f , 0f), Quaternion.identity);
             }
             if(SpawnPosCount == 2) {
-                clone = Instantiate(WinRain, new Vector3(swidths*0.7f, sheights + 40f, 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.7f, sheights + 40f, 0f), Quaternion.identity);
             }
             if(SpawnPosCount == 3) {
-                clone = Instantiate(WinRain, new Vector3(swidths*0.4f, sheights + 40f , 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.4f, sheights + 40f , 0f), Quaternion.identity);
             }
             if(SpawnPosCount == 4) {
-                clone = Instantiate(WinRain, new Vector3(swidths*0.1f, sheights + 40f , 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.1f, sheights + 40f , 0f), Quaternion.identity);
             }
             if(SpawnPosCount == 5) {
-                clone = Instantiate(WinRain, new Vector3(swidths*0.9f, sheights + 40f, 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.9f, sheights + 40f, 0f), Quaternion.identity);
             }
             if(SpawnPosCount == 6) {
-                clone = Instantiate(WinRain, new Vector3(swidths*0.6f, sheights + 40f, 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.6f, sheights + 40f, 0f), Quaternion.identity);
             }
             if(SpawnPosCount == 7) {
-                clone = Instantiate(WinRain, new Vector3(swidths*0.3f, sheights + 40f , 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.3f, sheights + 40f , 0f), Quaternion.identity);
             }
             if(SpawnPosCount == 8) {
-                clone = Instantiate(WinRain, new Vector3(swidths*0.8f, sheights + 40f, 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.8f, sheights + 40f, 0f), Quaternion.identity);
             }
             if(SpawnPosCount == 9) {
-                clone = Instantiate(WinRain, new Vector3(swidths*0.5f, sheights + 40f, 0f), Quaternion.identity) as Rigidbody2D;
+                clone = Instantiate(WinRain, new Vector3(swidths*0.5f, sheights + 40f, 0f), Quaternion.identity);
             }
             // The count is always between 1 and 9, so clone is always set here. With
             // worldPositionStays false, the position is relative to this object, which Start moved
