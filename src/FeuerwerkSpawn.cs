@@ -122,6 +122,6 @@ private bool Killtimer;
       Killtimer = true;
       // Two seconds after launching stops, scene00 is loaded.
       yield return new WaitForSeconds (2f);
-      AsyncOperation operation = SceneManager.LoadSceneAsync("scene00");
+      SceneManager.LoadSceneAsync("scene00");
     }
   }

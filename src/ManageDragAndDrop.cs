@@ -841,8 +841,7 @@ public class ManageDragAndDrop : MonoBehaviour
 
   private int GetIndex(ref Sprite[] sprites, Sprite sprite)
   {
-    int index = Array.IndexOf(sprites, sprite);
-    return index;
+    return Array.IndexOf(sprites, sprite);
   }
   
   public void SetRandomGame(int game)

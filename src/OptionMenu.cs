@@ -73,7 +73,6 @@ public class OptionMenu : MonoBehaviour
 		RegenbogenHintergrund.GetComponent<Image> ().SetBlack ();
 		AbstractHintergrund.GetComponent<Image> ().SetBlack ();
 		RetroHintergrundyes.GetComponent<Image> ().SetTransparency(1.0F);
-		RegenbogenHintergrund.GetComponent<UnityEngine.EventSystems.EventTrigger>();
 		Destroy (RegenbogenHintergrund.GetComponent<UnityEngine.EventSystems.EventTrigger>());
 		Destroy (RetroHintergrund.GetComponent<UnityEngine.EventSystems.EventTrigger>());
 		Destroy (RegenbogenHintergrundyes.GetComponent<UnityEngine.EventSystems.EventTrigger>());

@@ -11,7 +11,6 @@ public class PanelScript : MonoBehaviour {
 
 	float myTimer = 0.1f;
 	bool idle;
-	string myText2;
 	int textCounter;
 	IEnumerator timeOut;
 	
@@ -30,8 +29,7 @@ public class PanelScript : MonoBehaviour {
 			myTimer = myLag;
 			// One more character appears every myLag seconds. With 0.5 s, a 10-character text is
 			// complete after 0.1 + 10 × 0.5 = 5.1 s.
-			myText2 = fullText.Substring(0, textCounter);
-			myText.text = myText2;
+			myText.text = fullText.Substring(0, textCounter);
 			textCounter = Mathf.Min(textCounter + 1, fullText.Length);
 		}
 		// This runs every frame, so idle stops TimeOut from starting again.

@@ -111,7 +111,7 @@ public class PinataManager : MonoBehaviour {
 		yield return new WaitForSeconds(24.0f);
 		Killtimer = true;
 		yield return new WaitForSeconds(6.0f);
-		AsyncOperation operation = SceneManager.LoadSceneAsync("scene00");
+		SceneManager.LoadSceneAsync("scene00");
 	}
 
 

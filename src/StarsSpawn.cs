@@ -54,7 +54,7 @@ public class StarsSpawn : MonoBehaviour {
     IEnumerator KillTimer() {
         // After 12 seconds the menu scene is loaded.
         yield return new WaitForSeconds(12f);
-        AsyncOperation operation = SceneManager.LoadSceneAsync("scene00");
+        SceneManager.LoadSceneAsync("scene00");
     }
     private Vector3 getnewSpawnPos() {
         bool PosFinFlag = false;
