@@ -1,31 +1,31 @@
 using UnityEngine;
 using UnityEngine.UI;
 public static class Extensions{
-	public static void SetTransparency(this Image p_image, float p_transparency)
+	public static void SetTransparency(this Image image, float transparency)
 	{
-		if (p_image != null)
+		if (image != null)
 		{
-			Color __alpha = p_image.color;
-			__alpha.a = p_transparency;
-			p_image.color = __alpha;
+			Color color = image.color;
+			color.a = transparency;
+			image.color = color;
 		}
 	}
 	/// <summary>
 	/// Darkens by 0.6 per channel and marks the image with alpha 0.9. Only full-alpha images
 	/// change, so repeated calls do not stack.
 	/// </summary>
-	public static void SetBlack(this Image p_image)
+	public static void SetBlack(this Image image)
 	{
-		if (p_image != null)
+		if (image != null)
 		{
-			Color __alpha = p_image.color;
-			if (__alpha.a == 1f)
+			Color color = image.color;
+			if (color.a == 1f)
 			{
-				__alpha.r -= 0.6f;
-				__alpha.b -= 0.6f;
-				__alpha.g -= 0.6f;
-				__alpha.a = 0.9f;
-				p_image.color = __alpha;
+				color.r -= 0.6f;
+				color.b -= 0.6f;
+				color.g -= 0.6f;
+				color.a = 0.9f;
+				image.color = color;
 			}
 		}
 	}
@@ -33,18 +33,18 @@ public static class Extensions{
 	/// Reverses SetBlack only for images carrying the 0.9 marker. Channels that were clamped at 0
 	/// come back brighter than they were.
 	/// </summary>
-	public static void SetNormal(this Image p_image)
+	public static void SetNormal(this Image image)
 	{
-		if (p_image != null)
+		if (image != null)
 		{
-			Color __alpha = p_image.color;
-			if (__alpha.a == 0.9f)
+			Color color = image.color;
+			if (color.a == 0.9f)
 			{
-				__alpha.r += 0.6f;
-				__alpha.b += 0.6f;
-				__alpha.g += 0.6f;
-				__alpha.a = 1f;
-				p_image.color = __alpha;
+				color.r += 0.6f;
+				color.b += 0.6f;
+				color.g += 0.6f;
+				color.a = 1f;
+				image.color = color;
 			}
 		}
 	}

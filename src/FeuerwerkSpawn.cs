@@ -86,7 +86,7 @@ private bool Killtimer;
       int Breakcounter = 0;
 
       do {
-          bool pointdistance = false;
+          bool tooClose = false;
           Breakcounter++;
           if(Breakcounter==10){
             print("ERROR ERROR ERROR ERROR ERROR ERROR Emergency kill call !");
@@ -97,10 +97,10 @@ private bool Killtimer;
             {
                   float distance = Vector3.Distance(Spawnpos, Oldpos[i]);
                   if(distance < 60){
-                    pointdistance = true;
+                    tooClose = true;
                   }
                 }
-                if(!pointdistance){
+                if(!tooClose){
                   Oldpos[Oldposcount] = Spawnpos;
 
                   if(Oldposcount == Oldpos.Length - 1){Oldposcount = 0;}else{Oldposcount++;}

@@ -19,7 +19,7 @@ Image col;
 public Color randomcolor = new Color(0, 0, 0, 0);
 private int RL;
 private float sheight;
-private float RLmin;
+private float riseSpeed;
 private bool Platzflag;
 private bool upflag;
 
@@ -45,7 +45,7 @@ AudioSource staraudio;
 		RotationRandom = Random.Range(0.3f, 1.0f);
 		sheight = Screen.height;
 		StartCoroutine(UpTimer());
-		RLmin = 10;
+		riseSpeed = 10;
 	}
 
 	void FixedUpdate () {
@@ -57,8 +57,8 @@ AudioSource staraudio;
 		// The rise slows by 0.7 per step from 10. After 0.4 s, which is 20 steps at 0.02 s, it has
 		// climbed about 67 units and switches to falling.
 		if(!upflag){
-		newPos.y = (newPos.y+RLmin);
-		RLmin = RLmin-0.7f;}else{
+		newPos.y = (newPos.y+riseSpeed);
+		riseSpeed = riseSpeed-0.7f;}else{
 		newPos.y = (newPos.y-2-randomSpeed);}
 		if(RL==1){
 			newPos.x = newPos.x+2;

@@ -25,7 +25,7 @@ public class LuftschlangenKonfetti : MonoBehaviour {
     private int RL;
 
     private float sheight;
-    private float RLmin;
+    private float riseSpeed;
 
     private bool Platzflag;
 
@@ -49,7 +49,7 @@ public class LuftschlangenKonfetti : MonoBehaviour {
         RotationRandom = Random.Range (0.3f,1f);
         sheight = Screen.height;
         StartCoroutine (UpTimer ());
-        RLmin = 10;
+        riseSpeed = 10;
     }
 
 
@@ -64,8 +64,8 @@ public class LuftschlangenKonfetti : MonoBehaviour {
             
             // Rise speed starts at 10 and drops by 0.5 every fixed step, so the climb slows down
             // until UpTimer switches to falling.
-            newPos.y = newPos.y + RLmin;
-            RLmin -= 0.5f;
+            newPos.y = newPos.y + riseSpeed;
+            riseSpeed -= 0.5f;
 
         } else {
         

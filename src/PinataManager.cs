@@ -54,10 +54,10 @@ public class PinataManager : MonoBehaviour {
 	
 		// Screen pixels divided by the canvas scale give canvas units. For example, 1920 px at
 		// scale 1.5 is 1280 units.
-		Canvas c = GameObject.Find("Canvas").GetComponent<Canvas>();
-		float d  = c.scaleFactor;
-		swidths = Screen.width / d;
-		sheights = Screen.height / d;
+		Canvas canvas = GameObject.Find("Canvas").GetComponent<Canvas>();
+		float scaleFactor = canvas.scaleFactor;
+		swidths = Screen.width / scaleFactor;
+		sheights = Screen.height / scaleFactor;
 		
 		if (!SparkleSpawnDone) {
 				GameObject.Find("Girlande").transform.position = new Vector3(Screen.width/2, Screen.height + 100, 0);

@@ -57,11 +57,11 @@ public class StarsSpawn : MonoBehaviour {
         SceneManager.LoadSceneAsync("scene00");
     }
     private Vector3 getnewSpawnPos() {
-        bool PosFinFlag = false;
+        bool foundSpawnpos = false;
         int count = 0;
 
         do {
-            bool Flag = false;
+            bool tooClose = false;
             count++;
             // Stops after nine failed tries and returns the previous point, which is not recorded
             // again.
@@ -74,10 +74,10 @@ public class StarsSpawn : MonoBehaviour {
             for(int i = 0; i < Oldpos.Length; i++) {
                 float dist = Vector3.Distance(Spawnpos, Oldpos[i]);
                 if(dist < 40) {
-                    Flag = true;
+                    tooClose = true;
                 }
             }
-            if(!Flag) {
+            if(!tooClose) {
                 
                 Oldpos[Oldposcount] = Spawnpos;
                 
@@ -88,9 +88,9 @@ public class StarsSpawn : MonoBehaviour {
                     Oldposcount++;
                 }
                 
-                PosFinFlag = true;
+                foundSpawnpos = true;
             }
-        } while(!PosFinFlag);
+        } while(!foundSpawnpos);
 
         return Spawnpos;
     }

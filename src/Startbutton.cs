@@ -6,7 +6,7 @@ public class Startbutton : MonoBehaviour {
     float Scale = 0.004f;
     private bool Timerdone = true;
     
-    private bool bomflag;
+    private bool shrinking;
     private int counter;
     
     // Use this for initialization
@@ -18,15 +18,15 @@ public class Startbutton : MonoBehaviour {
         // The direction flips every 22 steps, so the button grows by 22 × 0.004 = 0.088 and then
         // shrinks back.
         if(counter == 22) {
-            if(!bomflag) {
-                bomflag = true;
+            if(!shrinking) {
+                shrinking = true;
             } else {
-                bomflag = false;
+                shrinking = false;
             }
             counter = 0;
         }
         if(Timerdone) {
-            if(!bomflag) {
+            if(!shrinking) {
                 transform.localScale += new Vector3(Scale, Scale, 0f);
                 counter++;
                 Timerdone = false;
