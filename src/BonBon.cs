@@ -64,7 +64,7 @@ public class BonBon : MonoBehaviour
             GetComponent<Image>().color = new Color(0, 0, 0, 0); //alphawert
             // Raises r, g and b by 0.2 on a random hue. For example, FF2A2A gives r 1.2, g about
             // 0.36 and b about 0.36.
-            GetComponent<Image>().color = ColorBright(getRandomRainbowColor(), 00.2f);
+            GetComponent<Image>().color = ColorBright(getRandomRainbowColor(), 0.2f);
             GetComponent<RectTransform>().sizeDelta = new Vector2(78, 31);
             GetComponent<CircleCollider2D>().radius = 15;
             GetComponent<CapsuleCollider2D>().size = new Vector3(75, 20, 0);
@@ -73,7 +73,7 @@ public class BonBon : MonoBehaviour
         if (b == 2)//weißer bonbon groß
         {
             gameObject.GetComponent<Image>().sprite = WhiteLarge;
-            GetComponent<Image>().color = ColorBright(getRandomRainbowColor(), 00.3f);
+            GetComponent<Image>().color = ColorBright(getRandomRainbowColor(), 0.3f);
             GetComponent<RectTransform>().sizeDelta = new Vector2(99, 31);
             GetComponent<CircleCollider2D>().radius = 15;
             GetComponent<CapsuleCollider2D>().size = new Vector3(95, 20, 0);
@@ -93,7 +93,7 @@ public class BonBon : MonoBehaviour
         {
             gameObject.GetComponent<Image>().sprite = Smarti;
             // A negative amount darkens the Smarti slightly instead of brightening it.
-            GetComponent<Image>().color = ColorBright(getRandomRainbowColor(), -00.05f);
+            GetComponent<Image>().color = ColorBright(getRandomRainbowColor(), -0.05f);
             GetComponent<RectTransform>().sizeDelta = new Vector2(21, 20);
             GetComponent<CircleCollider2D>().radius = 9;
             GetComponent<CapsuleCollider2D>().size = new Vector3(0, 0, 0);
@@ -102,7 +102,7 @@ public class BonBon : MonoBehaviour
         if (b == 5)//raute
         {
             gameObject.GetComponent<Image>().sprite = Raute;
-            GetComponent<Image>().color = ColorBright(getRandomRauteColor(), 00.2f);
+            GetComponent<Image>().color = ColorBright(getRandomRauteColor(), 0.2f);
             GetComponent<RectTransform>().sizeDelta = new Vector2(32, 20);
             GetComponent<CircleCollider2D>().radius = 9;
             GetComponent<CapsuleCollider2D>().size = new Vector3(30, 5, 0);
@@ -137,7 +137,7 @@ public class BonBon : MonoBehaviour
         // Sideways drift added to x on every physics step while the piece is flying.
         randomSpeed = UnityEngine.Random.Range(-1.2f, 1.2f);
         // Degrees of spin applied on every physics step while flying.
-        RotationRandom = UnityEngine.Random.Range(-00.9f, 00.9f);
+        RotationRandom = UnityEngine.Random.Range(-0.9f, 0.9f);
         sheight = Screen.height;
         // Drifting stops after 2 s even if nothing was hit. After 5 s a freeze check is forced
         // even if the 0.7 s cycle is still pending.
@@ -155,7 +155,7 @@ public class BonBon : MonoBehaviour
             // The piece freezes only if it moved less than 0.1 vertically over the whole check
             // window. Otherwise the window restarts from here, so a falling piece is checked about
             // every 0.7 s.
-            if (platzDifferenz > -00.1f && platzDifferenz < 00.1f)
+            if (platzDifferenz > -0.1f && platzDifferenz < 0.1f)
             {
                 Platzflag = true;
                 m_Rigidbody.constraints = RigidbodyConstraints2D.FreezeAll;

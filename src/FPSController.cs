@@ -9,9 +9,6 @@ public class FPSController : MonoBehaviour
 	float AverageFPS;
 	int AverageCounter;
 	bool ChangeQL = true;
-	public FPSController()
-	{
-	}
 	
 	void Start()
 	{

@@ -5,12 +5,12 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class LuftschlangenKonfetti : MonoBehaviour {
-    private UnityEngine.Vector3 newPos;
-    private UnityEngine.Vector3 rotPos;
+    private Vector3 newPos;
+    private Vector3 rotPos;
 
     private float randomSpeed;
 
-    public UnityEngine.Sprite[] RandomSprites;
+    public Sprite[] RandomSprites;
     public float PingPongspeed;
     public float PingPongrangeMax;
     public float PingPongrangeMin;

@@ -93,7 +93,7 @@ public class Pinata : MonoBehaviour {
 			AudioSource audio =GetComponent<AudioSource> ();
 			audio.Play ();
 			//Effekt
-			clone = Instantiate (Explosion, new Vector3((this.transform.localPosition.x+-20)+Random.Range(-40,40) , this.transform.localPosition.y-70+Random.Range(-20,20),0), Quaternion.identity);
+			clone = Instantiate (Explosion, new Vector3((this.transform.localPosition.x-20)+Random.Range(-40,40) , this.transform.localPosition.y-70+Random.Range(-20,20),0), Quaternion.identity);
 			clone.transform.localScale = new Vector3(0.5f, 0.5f, 0f);
 			clone.transform.SetParent(GameObject.Find("BonBonBunker").transform,false);
 			// Tierbild anpassen
@@ -115,7 +115,7 @@ public class Pinata : MonoBehaviour {
 				// The upper bound is drawn again on every loop test, so the candy count varies and
 				// is not simply 3..5.
 				for (int i = 1; i <= Random.Range (3,6); i++) {
-					clone = Instantiate (BonBon, new Vector3((this.transform.localPosition.x+-20)+Random.Range(-25,25) , this.transform.localPosition.y-90,0), Quaternion.identity);
+					clone = Instantiate (BonBon, new Vector3((this.transform.localPosition.x-20)+Random.Range(-25,25) , this.transform.localPosition.y-90,0), Quaternion.identity);
 					clone.transform.localScale = new Vector3(0.5f, 0.5f, 0f);
 					clone.transform.SetParent(GameObject.Find("BonBonBunker").transform,false);
 				}

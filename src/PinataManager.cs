@@ -77,7 +77,7 @@ public class PinataManager : MonoBehaviour {
 		if (!BonBonStop) {
 			GameObject.Find("BonBonStopBoden").transform.position = new Vector3(0f, 0f, 0f);
 			GameObject.Find("BonBonStopLinks").transform.position = new Vector3(0f, -200f, 0f);
-			GameObject.Find("BonBonStopRechts").transform.position = new Vector3(0f + swidth, -50f, 0f);
+			GameObject.Find("BonBonStopRechts").transform.position = new Vector3(swidth, -50f, 0f);
 		}
 
 		// One piñata drops per SpawnPinata call, and none drop once KillTimer has set Killtimer.
